@@ -220,11 +220,14 @@ namespace HashUtility
 
         void ShowInfo(string value, bool IsTip = true)
         {
-            SetCursor(Txt_Info);
-            if (IsTip)
-                ShowTip();
-            Txt_Info.Text += value;
-            SetCursor(Txt_Info);
+            InvokeUi(() =>
+            {
+                SetCursor(Txt_Info);
+                if (IsTip)
+                    ShowTip();
+                Txt_Info.Text += value;
+                SetCursor(Txt_Info);
+            });
         }
 
         //处理用户选择的目录:存放目录、输出目录
@@ -273,7 +276,7 @@ namespace HashUtility
                 if (LegalFiles.Count == 0)
                     return;
 
-                ShowTip();
+                InvokeUi(() => ShowTip());
                 //循环对所有合法文件进行校验
                 foreach (string fi in LegalFiles)
                 {
@@ -330,8 +333,11 @@ namespace HashUtility
                 StrBuffer.Remove(0, 2);
                 // This removes every "*" in the display, including any that were already in
                 // earlier text.
-                Txt_Info.Text = Txt_Info.Text.Replace("*", "");
-                Txt_Info.Text += StrBuffer.ToString();
+                InvokeUi(() =>
+                {
+                    Txt_Info.Text = Txt_Info.Text.Replace("*", "");
+                    Txt_Info.Text += StrBuffer.ToString();
+                });
             }
             catch (Exception ax)
             {
@@ -340,12 +346,24 @@ namespace HashUtility
             finally
             {
                 //视觉一致性处理
-                Txt_Info.Text += "\r\n";
-                SetCursor(Txt_Info);
+                InvokeUi(() =>
+                {
+                    Txt_Info.Text += "\r\n";
+                    SetCursor(Txt_Info);
+                });
                 //每次处理完成后清空本次的记录
                 LegalFiles.Clear();
                 StrBuffer.Remove(0, StrBuffer.Length);
             }
+        }
+
+        //校验线程中修改文本框时交给界面线程执行：Mono的文本框不是线程安全的
+        void InvokeUi(Action action)
+        {
+            if (InvokeRequired)
+                Invoke(action);
+            else
+                action();
         }
 
         //异步通知得到校验值
@@ -428,9 +446,9 @@ namespace HashUtility
             //开启文件校验的线程
             new Thread(() =>
             {
-                Txt_Info.Enabled = false;
+                InvokeUi(() => Txt_Info.Enabled = false);
                 GetHash(outFiles);
-                Txt_Info.Enabled = true;
+                InvokeUi(() => Txt_Info.Enabled = true);
             })
             { IsBackground = true }.Start();
 
@@ -582,10 +600,10 @@ namespace HashUtility
         private void 复制ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             ClipTemp = tool.Instance.SendClip(SaveDoc());
-            // Cancel writes ClipTemp back to the clipboard through SendClip.
+            // Cancel writes the text that ClipTemp saved back to the clipboard through SendClip.
             if (MessageBox.Show("显示窗口中的文本已复制到剪切板中，本程序关闭后不会被清除！\r\n提示:点击取消可撤销复制操作", "提示信息",
                 MessageBoxButtons.OKCancel, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.Cancel)
-                tool.Instance.SendClip(ClipTemp.ToString());
+                tool.Instance.SendClip(ClipTemp.GetData(DataFormats.Text) as string ?? string.Empty);
         }
 
 
