@@ -46,6 +46,8 @@ namespace HashUtility.Tests
         MainForm Open(params string[] args)
         {
             form = Ui.Run(() => { var f = new MainForm(args); f.Show(); return f; });
+            // The file dialogs start in this test's small folder, as a user would go there.
+            Ui.Run(() => Ui.Get<FileDialog>(form, "openFileDialog1").InitialDirectory = Ui.Get<FileDialog>(form, "saveFileDialog1").InitialDirectory = dir);
             return form;
         }
 

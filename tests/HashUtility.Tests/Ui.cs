@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace HashUtility.Tests
 {
     /// <summary>
-    /// One STA thread with a message loop runs every UI step, as Main runs the window. A timer on it
+    /// One STA thread with a message loop runs every UI step, as Main runs the window. Another thread
     /// answers each modal dialog (message boxes, file dialogs, About, Tips) so no test hangs: with
     /// FileAnswer set it types that path into a file dialog and presses its accept button.
     /// </summary>
@@ -33,15 +33,13 @@ namespace HashUtility.Tests
                 {
                     created = new Form();
                     IntPtr handle = created.Handle;
-                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                    timer.Tick += (s, e) => AnswerDialogs();
-                    timer.Start();
                     ready.Set();
                     Application.Run();
                 }) { IsBackground = true };
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
                 ready.Wait();
+                new Thread(AnswerDialogs) { IsBackground = true }.Start();
                 return host = created;
             }
         }
@@ -50,20 +48,45 @@ namespace HashUtility.Tests
 
         public static void Run(Action step) => Host().Invoke(step);
 
+        // Each modal dialog is answered on the thread that shows it (a worker shows VerifyCode's message box).
         static void AnswerDialogs()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+            var firstSeen = new Dictionary<Form, DateTime>();
+            while (true)
             {
-                Answered.Add(form);
-                var combo = All(form).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                var accept = All(form).OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open" || b.Text == "OK");
-                if (combo != null && FileAnswer != null)
-                    combo.Text = FileAnswer;
-                if (accept != null && Answer == DialogResult.OK)
-                    accept.PerformClick();
-                else
-                    form.DialogResult = Answer;
+                Thread.Sleep(100);
+                try
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                    {
+                        // Mono's file dialog deadlocks when it is closed while it still lists its folder.
+                        if (!firstSeen.ContainsKey(form))
+                            firstSeen[form] = DateTime.Now;
+                        else if (DateTime.Now - firstSeen[form] > TimeSpan.FromMilliseconds(500))
+                        {
+                            firstSeen.Remove(form);
+                            form.BeginInvoke(new Action(() => { if (form.Modal && form.Visible) AnswerDialog(form); }));
+                        }
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // the list of open forms changed while it was read
+                }
             }
+        }
+
+        static void AnswerDialog(Form form)
+        {
+            Answered.Add(form);
+            var combo = All(form).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+            var accept = All(form).OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open" || b.Text == "OK");
+            if (combo != null && FileAnswer != null)
+                combo.Text = FileAnswer;
+            if (accept != null && Answer == DialogResult.OK)
+                accept.PerformClick();
+            else
+                form.DialogResult = Answer;
         }
 
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
