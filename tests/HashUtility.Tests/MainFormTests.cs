@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -262,6 +264,39 @@ namespace HashUtility.Tests
                 Ui.Click(form, handler);
             Assert.Equal(new Form[] { MainForm.AboutForm, MainForm.TipsForm, MainForm.AboutForm, MainForm.TipsForm }, Ui.Answered);
             Assert.False(MainForm.AboutForm.IsDisposed || MainForm.TipsForm.IsDisposed);
+        }
+
+        static string Xdotool(string arguments)
+        {
+            using (var xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string output = xdotool.StandardOutput.ReadToEnd();
+                xdotool.WaitForExit();
+                return output;
+            }
+        }
+
+        [Fact]
+        public void ExitMenu_EndsTheProgram()
+        {
+            // Started as a user starts it; the menu is clicked with xdotool, since 退出 ends the whole process.
+            using (var app = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(MainForm).Assembly.Location + "\"") { UseShellExecute = false }))
+            {
+                try
+                {
+                    string window = Xdotool("search --sync --onlyvisible --name v1\\.0\\.0\\.0").Split('\n')[0];
+                    Xdotool($"mousemove --window {window} 33 15 click 1");
+                    Thread.Sleep(600);
+                    Xdotool($"mousemove --window {window} 62 95 click 1");
+                    Assert.True(app.WaitForExit(10000));
+                    Assert.Equal(0, app.ExitCode);
+                }
+                finally
+                {
+                    if (!app.HasExited)
+                        app.Kill();
+                }
+            }
         }
     }
 }
