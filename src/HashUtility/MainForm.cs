@@ -276,7 +276,7 @@ namespace HashUtility
                 if (LegalFiles.Count == 0)
                     return;
 
-                InvokeUi(() => ShowTip());
+                InvokeUi(ShowTip);
                 //循环对所有合法文件进行校验
                 foreach (string fi in LegalFiles)
                 {

@@ -17,16 +17,8 @@ namespace HashUtility
                 throw new InvalidOperationException($"The activation server is not configured ({ConnectionSetting} is not set).");
 
             var connection = new MySqlConnection(connectionString);
-            try
-            {
-                await connection.OpenAsync();
-                return connection;
-            }
-            catch
-            {
-                await connection.DisposeAsync();
-                throw;
-            }
+            await connection.OpenAsync();
+            return connection;
         }
 
         public static async Task<bool> TestConnectionAsync()
