@@ -28,19 +28,32 @@ namespace HashUtility.Tests
                 if (host != null)
                     return host;
                 Form created = null;
+                Exception failed = null;
                 var ready = new ManualResetEventSlim();
                 var thread = new Thread(() =>
                 {
-                    created = new Form();
-                    IntPtr handle = created.Handle;
+                    try
+                    {
+                        created = new Form();
+                        IntPtr handle = created.Handle;
+                    }
+                    catch (Exception e)
+                    {
+                        failed = e;
+                    }
                     ready.Set();
-                    Application.Run();
+                    if (failed == null)
+                        Application.Run();
                 }) { IsBackground = true };
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
-                ready.Wait();
+                if (!ready.Wait(TimeSpan.FromSeconds(60)))
+                    throw new TimeoutException("the UI thread did not start");
+                if (failed != null)
+                    throw new InvalidOperationException("the UI thread did not start", failed);
+                host = created;
                 new Thread(AnswerDialogs) { IsBackground = true }.Start();
-                return host = created;
+                return host;
             }
         }
 
@@ -48,14 +61,15 @@ namespace HashUtility.Tests
 
         public static void Run(Action step) => Host().Invoke(step);
 
-        // Each modal dialog is answered on the thread that shows it (a worker shows VerifyCode's message box).
+        // The open forms are read on the UI thread; each modal dialog is answered on the thread that
+        // shows it (a worker shows VerifyCode's message box).
         static void AnswerDialogs()
         {
             var firstSeen = new Dictionary<Form, DateTime>();
             while (true)
             {
                 Thread.Sleep(100);
-                try
+                host.BeginInvoke(new Action(() =>
                 {
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
                     {
@@ -68,11 +82,7 @@ namespace HashUtility.Tests
                             form.BeginInvoke(new Action(() => { if (form.Modal && form.Visible) AnswerDialog(form); }));
                         }
                     }
-                }
-                catch (InvalidOperationException)
-                {
-                    // the list of open forms changed while it was read
-                }
+                }));
             }
         }
 
