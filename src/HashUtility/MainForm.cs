@@ -133,6 +133,14 @@ namespace HashUtility
                     }
                     // The message is consumed here and never reaches base.WndProc.
                     return;
+                case WM_CHANGECBCHAIN:
+                    // A viewer leaves the chain: if it is the next one, the viewer after it becomes
+                    // the next one; otherwise the message goes on down the chain.
+                    if (m.WParam == nextClipHwnd)
+                        nextClipHwnd = m.LParam;
+                    else
+                        SendMessage(nextClipHwnd, m.Msg, m.WParam, m.LParam);
+                    return;
             }
             base.WndProc(ref m);
         }
@@ -371,10 +379,14 @@ namespace HashUtility
         {
             try
             {
-                foreach (string fi in files)
-                    if (File.Exists(fi))
-                        LegalFiles.Add(fi);
-                MyHash();
+                //各校验线程共用LegalFiles与StrBuffer，逐个进行
+                lock (LegalFiles)
+                {
+                    foreach (string fi in files)
+                        if (File.Exists(fi))
+                            LegalFiles.Add(fi);
+                    MyHash();
+                }
             }
             catch
             { }
@@ -383,10 +395,14 @@ namespace HashUtility
         {
             try
             {
-                foreach (string fi in files)
-                    if (File.Exists(fi))
-                        LegalFiles.Add(fi);
-                MyHash();
+                //各校验线程共用LegalFiles与StrBuffer，逐个进行
+                lock (LegalFiles)
+                {
+                    foreach (string fi in files)
+                        if (File.Exists(fi))
+                            LegalFiles.Add(fi);
+                    MyHash();
+                }
             }
             catch
             { }
@@ -564,7 +580,8 @@ namespace HashUtility
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
-                outf.Clear();
+                //新的列表：等待中的目录校验线程仍持有上一次所选的文件
+                outf = new List<string>();
                 if (!DealDir(folderBrowserDialog1.SelectedPath, outf))
                 {
                     ShowInfo("您选择的目录不合法！\r\n注意：合法目录需满足：文件数目少于30个，被校验文件小于20MB！\r\n\r\n");

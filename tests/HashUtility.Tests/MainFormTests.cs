@@ -99,6 +99,26 @@ namespace HashUtility.Tests
             Ui.Click(form, "浏览ToolStripMenuItem1_Click");
             WaitForReport("文件:" + other);
             Assert.Contains("MD5:" + Md5, Info);
+
+            // Picked while a drop of two large files is still being hashed: every file is hashed once.
+            Ui.Click(form, "清除ToolStripMenuItem1_Click");
+            string[] drop = { Write("one.bin", ""), Write("two.bin", "") };
+            foreach (string path in drop)
+                using (var file = File.OpenWrite(path)) file.SetLength(150 * 1024 * 1024);
+            Ui.Call(form, "Txt_Info_DragDrop", null, new DragEventArgs(new DataObject(DataFormats.FileDrop, drop), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
+            Ui.FileAnswer = $"\"{abc}\"";
+            Ui.Click(form, "浏览ToolStripMenuItem1_Click");
+            var picker = Ui.Get<FolderBrowserDialog>(form, "folderBrowserDialog1");
+            var files = drop.Concat(new[] { abc }).ToList();
+            foreach (string folder in new[] { "first", "second" })
+            {
+                Directory.CreateDirectory(Path.Combine(dir, folder));
+                files.Add(Write(Path.Combine(folder, folder + ".txt"), folder));
+                Ui.Run(() => picker.SelectedPath = Path.Combine(dir, folder));
+                Ui.Click(form, "校验目录ToolStripMenuItem_Click");
+            }
+            Ui.WaitFor(() => files.All(f => Info.Contains("文件:" + f)) && !Info.EndsWith("*"));
+            Assert.All(files, f => Assert.Equal(2, Info.Split(new[] { "文件:" + f + "\r\n" }, StringSplitOptions.None).Length));
         }
 
         [Fact]
@@ -171,6 +191,12 @@ namespace HashUtility.Tests
             WaitForReport("已匹配！");
             Assert.Equal(Md5, Ui.Get<TextBox>(form, "Txt_Compare").Text);
             Ui.Run(() => Menu("监视剪贴板").Checked = false);
+
+            // The viewer after this one leaves the chain: the one after it becomes the next viewer.
+            var next = typeof(MainForm).GetField("nextClipHwnd", BindingFlags.NonPublic | BindingFlags.Instance);
+            Ui.Run(() => next.SetValue(form, (IntPtr)0x1234));
+            Ui.Call(form, "WndProc", Message.Create(Ui.Run(() => form.Handle), 0x030D, (IntPtr)0x1234, (IntPtr)0x5678));
+            Assert.Equal((IntPtr)0x5678, Ui.Get<IntPtr>(form, "nextClipHwnd"));
         }
 
         [Fact]
