@@ -117,7 +117,7 @@ namespace HashUtility
             this.校验文件ToolStripMenuItem.Name = "校验文件ToolStripMenuItem";
             this.校验文件ToolStripMenuItem.Size = new System.Drawing.Size(133, 22);
             this.校验文件ToolStripMenuItem.Text = "校验文件...";
-            this.校验文件ToolStripMenuItem.Click += new System.EventHandler(this.浏览ToolStripMenuItem1_Click);
+            this.校验文件ToolStripMenuItem.Click += new System.EventHandler(this.校验文件ToolStripMenuItem_Click);
             // 
             // 校验目录ToolStripMenuItem
             // 
@@ -153,7 +153,7 @@ namespace HashUtility
             this.清除ToolStripMenuItem.Name = "清除ToolStripMenuItem";
             this.清除ToolStripMenuItem.Size = new System.Drawing.Size(100, 22);
             this.清除ToolStripMenuItem.Text = "清除";
-            this.清除ToolStripMenuItem.Click += new System.EventHandler(this.清除ToolStripMenuItem1_Click);
+            this.清除ToolStripMenuItem.Click += new System.EventHandler(this.清除ToolStripMenuItem_Click);
             // 
             // 复制ToolStripMenuItem
             // 
@@ -161,7 +161,7 @@ namespace HashUtility
             this.复制ToolStripMenuItem.Name = "复制ToolStripMenuItem";
             this.复制ToolStripMenuItem.Size = new System.Drawing.Size(100, 22);
             this.复制ToolStripMenuItem.Text = "复制";
-            this.复制ToolStripMenuItem.Click += new System.EventHandler(this.复制ToolStripMenuItem1_Click);
+            this.复制ToolStripMenuItem.Click += new System.EventHandler(this.复制ToolStripMenuItem_Click);
             // 
             // 保存ToolStripMenuItem
             // 

@@ -565,12 +565,12 @@ namespace HashUtility
         }
         #region Menu事件区
         //清除textbox区域文字
-        private void 清除ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void 清除ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Txt_Info.Text = "";
         }
 
-        private void 浏览ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void 校验文件ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 new Thread(() => GetHash(openFileDialog1.FileNames)) { IsBackground = true }.Start();
@@ -614,7 +614,7 @@ namespace HashUtility
         #endregion
 
         #region 存盘支持
-        private void 复制ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void 复制ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ClipTemp = tool.Instance.SendClip(SaveDoc());
             // Cancel writes the text that ClipTemp saved back to the clipboard through SendClip.

@@ -96,18 +96,18 @@ namespace HashUtility.Tests
         {
             Open();
             Ui.FileAnswer = $"\"{abc}\" \"{other}\"";
-            Ui.Click(form, "浏览ToolStripMenuItem1_Click");
+            Ui.Click(form, "校验文件ToolStripMenuItem_Click");
             WaitForReport("文件:" + other);
             Assert.Contains("MD5:" + Md5, Info);
 
             // Picked while a drop of two large files is still being hashed: every file is hashed once.
-            Ui.Click(form, "清除ToolStripMenuItem1_Click");
+            Ui.Click(form, "清除ToolStripMenuItem_Click");
             string[] drop = { Write("one.bin", ""), Write("two.bin", "") };
             foreach (string path in drop)
                 using (var file = File.OpenWrite(path)) file.SetLength(150 * 1024 * 1024);
             Ui.Call(form, "Txt_Info_DragDrop", null, new DragEventArgs(new DataObject(DataFormats.FileDrop, drop), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
             Ui.FileAnswer = $"\"{abc}\"";
-            Ui.Click(form, "浏览ToolStripMenuItem1_Click");
+            Ui.Click(form, "校验文件ToolStripMenuItem_Click");
             var picker = Ui.Get<FolderBrowserDialog>(form, "folderBrowserDialog1");
             var files = drop.Concat(new[] { abc }).ToList();
             foreach (string folder in new[] { "first", "second" })
@@ -204,7 +204,7 @@ namespace HashUtility.Tests
         {
             Open(abc);
             WaitForReport("SHA256:");
-            Ui.Click(form, "清除ToolStripMenuItem1_Click");
+            Ui.Click(form, "清除ToolStripMenuItem_Click");
             Assert.Equal("", Info);
             Assert.False(Menu("复制").Enabled || Menu("保存").Enabled || Menu("清除").Enabled);
 
@@ -220,11 +220,11 @@ namespace HashUtility.Tests
             WaitForReport("SHA256:");
             Ui.Run(() => Clipboard.SetDataObject("earlier", true));
             Ui.Answer = DialogResult.Cancel;
-            Ui.Click(form, "复制ToolStripMenuItem1_Click");
+            Ui.Click(form, "复制ToolStripMenuItem_Click");
             Assert.Equal("earlier", Ui.Run(() => Clipboard.GetText()));
 
             Ui.Answer = DialogResult.OK;
-            Ui.Click(form, "复制ToolStripMenuItem1_Click");
+            Ui.Click(form, "复制ToolStripMenuItem_Click");
             string copied = Ui.Run(() => Clipboard.GetText());
             Assert.Contains("\r\n校验信息存档\r\n", copied);
             Assert.Contains("MD5:" + Md5, copied);
