@@ -280,33 +280,33 @@ namespace HashUtility
             {
 
                 //文件版本信息
-                string state;
+                string version;
                 if (LegalFiles.Count == 0)
                     return;
 
                 InvokeUi(ShowTip);
                 //循环对所有合法文件进行校验
-                foreach (string fi in LegalFiles)
+                foreach (string path in LegalFiles)
                 {
                     StrBuffer.Append("\r\n");
-                    if (!File.Exists(fi) || tool.Instance.IsFileInUse(fi))
+                    if (!File.Exists(path) || tool.Instance.IsFileInUse(path))
                     {
-                        StrBuffer.AppendFormat("{0}不存在或被占用，无法校验\r\n", fi);
+                        StrBuffer.AppendFormat("{0}不存在或被占用，无法校验\r\n", path);
                         continue;
                     }
-                    FileInfo file = new FileInfo(fi);
+                    FileInfo file = new FileInfo(path);
 
                     //显示文件的原始信息
-                    StrBuffer.AppendFormat("文件:{0}\r\n", fi);
+                    StrBuffer.AppendFormat("文件:{0}\r\n", path);
                     // Shows size in bytes and in MB to three decimals. For example, 1,572,864
                     // bytes gives 1.500MB.
                     StrBuffer.AppendFormat("大小:{0}字节,{1:N3}MB\r\n", file.Length, file.Length / 1024.0 / 1024);
                     //显示文件的版本信息
-                    state = FileVersionInfo.GetVersionInfo(fi).ProductVersion;
+                    version = FileVersionInfo.GetVersionInfo(path).ProductVersion;
                     // Files without version resources return null or an empty ProductVersion; the
                     // line is then omitted.
-                    if (state != null && state != "")
-                        StrBuffer.AppendFormat("文件版本:{0}\r\n", state.Trim());
+                    if (version != null && version != "")
+                        StrBuffer.AppendFormat("文件版本:{0}\r\n", version.Trim());
                     StrBuffer.AppendFormat("修改时间:{0}\r\n", file.LastWriteTime.ToString("yyyy年MM月dd日,HH:mm:ss"));
 
                     //异步多线程执行Hash算法函数
@@ -317,7 +317,7 @@ namespace HashUtility
                     foreach (string hashname in HashAlgorithmList)
                     {
                         HashFun[i] = new GoHash(tool.Instance.execHash);
-                        HashArs[i] = HashFun[i].BeginInvoke(fi, hashname, null, null);
+                        HashArs[i] = HashFun[i].BeginInvoke(path, hashname, null, null);
                         i++;
                     }
                     //获取各个异步执行的结果
@@ -382,9 +382,9 @@ namespace HashUtility
                 //各校验线程共用LegalFiles与StrBuffer，逐个进行
                 lock (LegalFiles)
                 {
-                    foreach (string fi in files)
-                        if (File.Exists(fi))
-                            LegalFiles.Add(fi);
+                    foreach (string path in files)
+                        if (File.Exists(path))
+                            LegalFiles.Add(path);
                     MyHash();
                 }
             }
@@ -398,9 +398,9 @@ namespace HashUtility
                 //各校验线程共用LegalFiles与StrBuffer，逐个进行
                 lock (LegalFiles)
                 {
-                    foreach (string fi in files)
-                        if (File.Exists(fi))
-                            LegalFiles.Add(fi);
+                    foreach (string path in files)
+                        if (File.Exists(path))
+                            LegalFiles.Add(path);
                     MyHash();
                 }
             }
