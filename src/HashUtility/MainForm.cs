@@ -109,8 +109,7 @@ namespace HashUtility
         {
             // The clipboard-chain messages are handled here because they arrive only as raw window
             // messages, not as form events.
-            int nMsg = m.Msg;
-            switch (nMsg)
+            switch (m.Msg)
             {
                 case WM_DRAWCLIPBOARD:
                     // Forward every clipboard change to the next viewer first, so windows later in
@@ -413,7 +412,7 @@ namespace HashUtility
         {
             // Modes are matched by Name, so each item in ModeList needs a distinct name.
             foreach (ToolStripMenuItem mode in ModeList)
-                mode.Checked = (mode.Name == tsmi.Name) ? true : false;
+                mode.Checked = mode.Name == tsmi.Name;
             // Called directly so the compare box visibility follows the new mode's enabled state.
             校验框ToolStripMenuItem_CheckedChanged(null, null);
         }
@@ -525,7 +524,6 @@ namespace HashUtility
                     return;
                 }
                 //匹配部分
-                verif = null;
                 verif = Regex.Matches(Txt_Compare.Text, pattern);
                 //查找距离最近的校验码位置
                 verifIndex = Txt_Info.Text.LastIndexOf(":" + verif[sig]);
@@ -693,7 +691,7 @@ namespace HashUtility
                     保存ToolStripMenuItem.Enabled = false;
                     // With only the default prompt shown, clearing stays available but copying and
                     // saving do not.
-                    清除ToolStripMenuItem.Enabled = string.Equals(Txt_Info.Text, "") ? false : true;
+                    清除ToolStripMenuItem.Enabled = !string.Equals(Txt_Info.Text, "");
                 }
             }
             else
@@ -741,7 +739,7 @@ namespace HashUtility
         //校验码验证比较部分,分段匹配也可实现但不符合规则不能独立匹配
         private void Txt_Compare_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 VerifyCode();
             }
@@ -800,7 +798,7 @@ namespace HashUtility
         private void Txt_Info_KeyDown(object sender, KeyEventArgs e)
         {
             //回车触发二次剪贴板支持
-            if (e.KeyValue == 13 && Txt_Info.SelectedText != string.Empty)
+            if (e.KeyCode == Keys.Enter && Txt_Info.SelectedText != string.Empty)
             {
                 tool.Instance.SendClip(Txt_Info.SelectedText);
                 Txt_Info.SelectionLength = 0;
